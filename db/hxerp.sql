@@ -21,3 +21,7 @@ insert into dbo.Xt_Xtgnb (id, gnbm, sjgnbm, gnmc, gnms, gnsy, useflag, rightflag
  (5, '02', '', '过滤方案', '过滤方案', 'Xt_Scheme', 1, 1),
  (6, '0201', '02', '方案维护', '新增、修改和删除过滤方案', 'Xt_SchemeEdit', 1, 1);
 insert into dbo.Gy_BillNumber (BillCode, BillName, BillID, Prefix, BillNumber, NumberLength) values ('0001', '过滤方案', 0, 'FA', 0, 6);
+-- The user and the group that the README's edit commands open.
+insert into dbo.Gy_Czygl (Czybm, Czymc, Czmm, Explain) values ('admin', '系统管理员', '', '');
+insert into dbo.System_UserGroup (GroupName, Explain) values ('系统管理组', '');
+insert into dbo.System_UserGroupInfo (GroupID, UserID) values (1, 'admin');

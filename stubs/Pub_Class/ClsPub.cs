@@ -334,7 +334,8 @@ namespace Pub_Class
             return null;
         }
 
-        // The visible columns, header row first, tab-separated; null when the form has no grid.
+        // The visible columns of the filled rows, header row first, tab-separated; null when the form
+        // has no grid.
         private static string GridText(Form oFrm)
         {
             DataGridView oGrd = FindGrid(oFrm);
@@ -343,6 +344,8 @@ namespace Pub_Class
             StringBuilder sb = new StringBuilder();
             for (int i = -1; i < oGrd.Rows.Count; i++)
             {
+                if (i >= 0 && oGrd.Rows[i].IsNewRow)
+                    continue;
                 string sTab = "";
                 foreach (DataGridViewColumn oCol in oGrd.Columns)
                 {

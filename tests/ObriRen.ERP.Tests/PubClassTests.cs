@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using AxVSFlex7;
 using Xunit;
 
@@ -151,6 +152,42 @@ namespace ObriRen.ERP.Tests
             Assert.NotEqual(sDigest, ClsPub.StrToPsd("abc124"));
             Assert.Matches("^[0-9A-F]{32,}$", sDigest);
             Assert.DoesNotContain("abc123", sDigest);
+        }
+
+        [Fact]
+        public void UpdateCheckComparesTheProgramDateWithTheSystems()
+        {
+            ClsCN oCn = new ClsCN();
+            oCn.RunProc("delete from Xt_SystemUpdate; insert into Xt_SystemUpdate (HUpdateDate) values ('2999-01-01')");
+            Assert.False(ClsPub.CheckUpdate());
+
+            oCn.RunProc("update Xt_SystemUpdate set HUpdateDate='2000-01-01'");
+            Assert.True(ClsPub.CheckUpdate());
+            string[] recorded = Column("select HUpdateDate from Xt_SystemUpdate");
+            Assert.Single(recorded);
+            Assert.NotEqual(new DateTime(2000, 1, 1), ClsPub.isDate(recorded[0]));
+            Assert.True(ClsPub.CheckUpdate());
+            Assert.Equal(recorded, Column("select HUpdateDate from Xt_SystemUpdate"));
+        }
+
+        [Fact]
+        public void CopyGridPutsTheVisibleColumnsOnTheClipboard()
+        {
+            using (Form oForm = new Form())
+            {
+                Assert.False(ClsPub.CopyGrid(oForm));
+                DataGridView oGrd = new DataGridView();
+                oGrd.Columns.Add("a", "功能");
+                oGrd.Columns.Add("b", "hid");
+                oGrd.Columns.Add("c", "是否权限");
+                oGrd.Columns[1].Visible = false;
+                oGrd.Rows.Add("用户", 2, 1);
+                Panel oPanel = new Panel();
+                oPanel.Controls.Add(oGrd);
+                oForm.Controls.Add(oPanel);
+                Assert.True(ClsPub.CopyGrid(oForm));
+                Assert.Equal("功能\t是否权限" + Environment.NewLine + "用户\t1" + Environment.NewLine, Clipboard.GetText());
+            }
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Pub_Class
     public class ClsPub
     {
         /// <summary>The width that grids start from and are reset to.</summary>
-        public const int DefaultWidth = 100;
+        private const int DefaultWidth = 100;
 
         #region "无数据库连接"
         /// <summary>The machine's date as yyyy-MM-dd (iType 0), else with the time.</summary>

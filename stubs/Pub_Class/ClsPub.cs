@@ -213,41 +213,46 @@ namespace Pub_Class
 
         public static bool Sub_GetCurPeriod(ref int CurYear, ref int CurPeriod)
         {
-            return Sub_GetPeriodByDate(GetServerDate(0), ref CurYear, ref CurPeriod);
+            CurYear = DateTime.Today.Year;
+            CurPeriod = DateTime.Today.Month;
+            return true;
         }
         #endregion
 
         #region 单据编号
+        // The Gy_BillNumber row that sSql reads or advances for BillCode; null, with the reason in
+        // sReturn, when the code has none.
+        private static DataRow BillNumberRow(string sSql, string BillCode, ref string sReturn)
+        {
+            DataSet oDs = new ClsSqlHelper().RunProcReturn(sSql, "Gy_BillNumber", BillCode);
+            if (oDs == null || oDs.Tables[0].Rows.Count == 0)
+            {
+                sReturn = "单据类型" + BillCode + "不存在！";
+                return null;
+            }
+            sReturn = "";
+            return oDs.Tables[0].Rows[0];
+        }
+
         /// <summary>
         /// The next bill number of BillCode: the prefix, then the number padded to its width. The
         /// advanced number is stored only when Add is true.
         /// </summary>
         public static string CreateBillCode(string BillCode, ref string sReturn, bool Add)
         {
-            DataSet oDs = new ClsSqlHelper().RunProcReturn(Add
+            DataRow oRow = BillNumberRow(Add
                 ? "update Gy_BillNumber set BillNumber=BillNumber+1 where BillCode=@p0 returning Prefix,BillNumber,NumberLength"
-                : "select Prefix,BillNumber+1 as BillNumber,NumberLength from Gy_BillNumber where BillCode=@p0", "Gy_BillNumber", BillCode);
-            if (oDs == null || oDs.Tables[0].Rows.Count == 0)
-            {
-                sReturn = "单据类型" + BillCode + "不存在！";
+                : "select Prefix,BillNumber+1 as BillNumber,NumberLength from Gy_BillNumber where BillCode=@p0", BillCode, ref sReturn);
+            if (oRow == null)
                 return "";
-            }
-            DataRow oRow = oDs.Tables[0].Rows[0];
-            sReturn = "";
             return isStrNull(oRow["Prefix"]).Trim() + isLong(oRow["BillNumber"]).ToString().PadLeft(isInt(oRow["NumberLength"]), '0');
         }
 
         /// <summary>The next internal id of BillCode, advanced in the same statement.</summary>
         public static long CreateBillID(string BillCode, ref string sReturn)
         {
-            DataSet oDs = new ClsSqlHelper().RunProcReturn("update Gy_BillNumber set BillID=BillID+1 where BillCode=@p0 returning BillID", "Gy_BillNumber", BillCode);
-            if (oDs == null || oDs.Tables[0].Rows.Count == 0)
-            {
-                sReturn = "单据类型" + BillCode + "不存在！";
-                return 0;
-            }
-            sReturn = "";
-            return isLong(oDs.Tables[0].Rows[0][0]);
+            DataRow oRow = BillNumberRow("update Gy_BillNumber set BillID=BillID+1 where BillCode=@p0 returning BillID", BillCode, ref sReturn);
+            return oRow == null ? 0 : isLong(oRow["BillID"]);
         }
         #endregion
 

@@ -11,7 +11,7 @@ namespace ObriRen.ERP.Tests
         [Fact]
         public void AccountSetNumberGivesItsDatabase()
         {
-            Assert.Equal(DataBase, new ClsCNmaster().GetDataBase("01-总公司"));
+            Assert.Equal("hxerp", new ClsCNmaster().GetDataBase("01-总公司"));
             Assert.Equal("01", ClsPub.AccNumber);
             Assert.Equal("总公司", ClsPub.AccName);
             Assert.Equal("", new ClsCNmaster().GetDataBase("99-无此帐套"));

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -15,6 +16,15 @@ namespace ObriRen.ERP.Tests
     public abstract class TestBase
     {
         private static int iSeq;
+
+        static TestBase()
+        {
+            // The tests run on hxerp_test, loaded by db/start.sh from the same hxerp.sql, so that the
+            // shipped database keeps only its seed rows.
+            string sIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HXErp.ini");
+            Pub_Class.ClsIni.WriteIni("Erp", "DataBase", "hxerp_test", sIni);
+            Pub_Class.ClsIni.WriteIni("K32Erp", "DataBase", "hxerp_test", sIni);
+        }
 
         protected TestBase()
         {

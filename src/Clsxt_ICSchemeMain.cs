@@ -161,7 +161,7 @@ namespace ObriRen.ERP
             }
         }
 
-        public bool AddBill(ref string sReturn,long sInterID)                        // 新增單據
+        public bool AddBill(ref string sReturn,ref long sInterID)                        // 新增單據
         {
             try
             {

@@ -397,6 +397,7 @@ namespace ObriRen.ERP
                     {
                         // A failed lookup ends the whole loop, so any selected rows after this one
                         // are not processed.
+                        MessageBox.Show("授权失败！", "提示");
                         return;
                     }
                     for (int k = 0; k <= (set.Tables[0].Rows.Count - 1); k++)
@@ -419,6 +420,7 @@ namespace ObriRen.ERP
                     set2 = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num2.ToString(), "Xt_Xtgnb");
                     if (set2 == null)
                     {
+                        MessageBox.Show("授权失败！", "提示");
                         return;
                     }
                     for (int k = 0; k <= (set2.Tables[0].Rows.Count - 1); k++)
@@ -479,6 +481,7 @@ namespace ObriRen.ERP
                         set = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num4.ToString(), "Xt_Xtgnb");
                         if (set == null)
                         {
+                            MessageBox.Show("保存失败！", "提示");
                             return;
                         }
                         for (int k = 0; k <= (set.Tables[0].Rows.Count - 1); k++)
@@ -495,6 +498,7 @@ namespace ObriRen.ERP
                     if (set == null)
                     {
                         // Same early exit as the grant path: later rows are left unsaved.
+                        MessageBox.Show("保存失败！", "提示");
                         return;
                     }
                     for (int k = 0; k <= (set.Tables[0].Rows.Count - 1); k++)
@@ -513,6 +517,7 @@ namespace ObriRen.ERP
                         set2 = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num4.ToString(), "Xt_Xtgnb");
                         if (set2 == null)
                         {
+                            MessageBox.Show("保存失败！", "提示");
                             return;
                         }
                         for (int k = 0; k <= (set2.Tables[0].Rows.Count - 1); k++)
@@ -526,6 +531,7 @@ namespace ObriRen.ERP
                     set2 = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num4.ToString(), "Xt_Xtgnb");
                     if (set2 == null)
                     {
+                        MessageBox.Show("保存失败！", "提示");
                         return;
                     }
                     for (int k = 0; k <= (set2.Tables[0].Rows.Count - 1); k++)

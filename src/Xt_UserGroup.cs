@@ -230,9 +230,17 @@ namespace ObriRen.ERP
             if (InputMode == Enum_InputMode.InputMode_AddNew)
             {
                 #region 新增 用户组
-                oCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroup (GroupName,Explain) values ('"
-                    + txtGroup.Text.ToString().Replace("'", "''") + "','"
-                    + txtExplain.Text.ToString().Replace("'", "''") + "')");
+                try
+                {
+                    oCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroup (GroupName,Explain) values ('"
+                        + txtGroup.Text.ToString().Replace("'", "''") + "','"
+                        + txtExplain.Text.ToString().Replace("'", "''") + "')");
+                }
+                catch (Exception Ex)
+                {
+                    lblError.Text = "* 新增失败！原因：" + Ex.Message;
+                    return;
+                }
                 /////获取GroupID
                 ds = oCN.RunProcReturn("Select * from " + sDataBase + ".dbo.System_UserGroup where GroupName='"
                     + txtGroup.Text.ToString().Replace("'", "''") + "'", "System_UserGroup");
@@ -251,19 +259,37 @@ namespace ObriRen.ERP
                 }
                 #endregion
                 lblError.Text = "* 新增成功！";
+                // The group now exists, so a further OK on this form saves it as an edit.
+                InputMode = Enum_InputMode.InputMode_Modify;
             }
             else
             {
                 #region  修改 用户组
-                oCN.RunProc("update " + sDataBase + ".dbo.System_UserGroup set GroupName='"
-                    + txtGroup.Text.ToString().Replace("'", "''") + "',Explain='"
-                    + txtExplain.Text.ToString().Replace("'", "''") + "' "
-                    + "where GroupId=" + HGroupID.ToString());
-                oCN.RunProc("delete from " + sDataBase + ".dbo.System_UserGroupInfo where GroupId=" + HGroupID.ToString());
-                for (int i = 0; i <= LbYes.Items.Count - 1; i++)
+                try
                 {
-                    oCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroupInfo (GroupId,UserId) values ("
-                        + HGroupID.ToString() + ",'" + Get_Code(LbYes.Items[i].ToString()).Replace("'", "''") + "')");
+                    oCN.BeginTran();
+                    if (oCN.RunProc("update " + sDataBase + ".dbo.System_UserGroup set GroupName='"
+                        + txtGroup.Text.ToString().Replace("'", "''") + "',Explain='"
+                        + txtExplain.Text.ToString().Replace("'", "''") + "' "
+                        + "where GroupId=" + HGroupID.ToString()) == 0)
+                    {
+                        oCN.RollBack();
+                        lblError.Text = "* 用户组不存在！";
+                        return;
+                    }
+                    oCN.RunProc("delete from " + sDataBase + ".dbo.System_UserGroupInfo where GroupId=" + HGroupID.ToString());
+                    for (int i = 0; i <= LbYes.Items.Count - 1; i++)
+                    {
+                        oCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroupInfo (GroupId,UserId) values ("
+                            + HGroupID.ToString() + ",'" + Get_Code(LbYes.Items[i].ToString()).Replace("'", "''") + "')");
+                    }
+                    oCN.Commit();
+                }
+                catch (Exception Ex)
+                {
+                    oCN.RollBack();
+                    lblError.Text = "* 修改失败！原因：" + Ex.Message;
+                    return;
                 }
                 #endregion
                 lblError.Text = "* 修改成功！";
@@ -284,7 +310,12 @@ namespace ObriRen.ERP
                 ClsCN oCN = new ClsCN();
 
                 ds = oCN.RunProcReturn("select * from " + sDataBase + ".dbo.System_UserGroup where GroupName='"
-                    + txtGroup.Text.ToString().Replace("'", "''") + "'", "System_UserGroup");
+                    + txtGroup.Text.ToString().Replace("'", "''") + "'", "System_UserGroup", ref ClsPub.sExeReturnInfo);
+                if (ds == null)
+                {
+                    lblError.Text = "* 查询失败！原因：" + ClsPub.sExeReturnInfo;
+                    return false;
+                }
                 if (ds.Tables[0].Rows.Count != 0)
                 {
                     lblError.Text = "* 组名重复！";

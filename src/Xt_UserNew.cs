@@ -238,10 +238,18 @@ namespace ObriRen.ERP
             if (!Sub_AllowSave()) return;
             if (InputMode == Enum_InputMode.InputMode_AddNew)
             {
-                myClsCN.RunProc("insert into " + sDataBase + ".dbo.Gy_Czygl (Czybm,Czymc,Czmm,Explain)values ('" + SqlEscape(txtCzybm.Text.ToString()) + "','" + SqlEscape(txtCzymc.Text.ToString()) + "','" + SqlEscape(ClsPub.StrToPsd(txtCzymm.Text.ToString())) + "','" + SqlEscape(txtExplain.Text.ToString()) + "')");
+                try
+                {
+                    myClsCN.RunProc("insert into " + sDataBase + ".dbo.Gy_Czygl (Czybm,Czymc,Czmm,Explain)values ('" + SqlEscape(txtCzybm.Text.ToString()) + "','" + SqlEscape(txtCzymc.Text.ToString()) + "','" + SqlEscape(ClsPub.StrToPsd(txtCzymm.Text.ToString())) + "','" + SqlEscape(txtExplain.Text.ToString()) + "')");
+                }
+                catch (Exception ex)
+                {
+                    lblError.Text = "* 新增失败！原因：" + ex.Message;
+                    return;
+                }
 
                 myDataSet = myClsCN.RunProcReturn("Select * from " + sDataBase + ".dbo.Gy_Czygl where Czybm='" + SqlEscape(txtCzybm.Text.ToString()) + "'", "Gy_Czygl");
-                // The insert's result is not checked; re-reading the row by code is the only test
+                // A failed insert is reported above; re-reading the row by code also confirms
                 // that it was written, and Czybm is taken from that row so later group rows use
                 // the stored value.
                 if (myDataSet == null || myDataSet.Tables[0].Rows.Count == 0)
@@ -270,14 +278,30 @@ namespace ObriRen.ERP
             {
                 // Edit mode never writes the password column; the code and password boxes are
                 // read-only here and password changes go through the separate password dialog.
-                myClsCN.RunProc("update " + sDataBase + ".dbo.Gy_Czygl set Czymc='" + SqlEscape(txtCzymc.Text.ToString()) + "',Explain='" + SqlEscape(txtExplain.Text.ToString()) + "'where Czybm='" + SqlEscape(Czybm) + "'");
-                // Same delete-then-insert rebuild as in add mode; if an insert fails after this
-                // delete, the user is left with only the groups inserted so far.
-                myClsCN.RunProc("delete from " + sDataBase + ".dbo.System_UserGroupInfo where UserId='" + SqlEscape(Czybm) + "'");
-
-                for (int i = 0; i <= LbYes.Items.Count - 1; i++)
+                try
                 {
-                    myClsCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroupInfo (GroupId,UserId) values (" + ClsPub.isLong(this.Get_Code(LbYes.Items[i].ToString())) + ",'" + SqlEscape(Czybm) + "')");
+                    myClsCN.BeginTran();
+                    if (myClsCN.RunProc("update " + sDataBase + ".dbo.Gy_Czygl set Czymc='" + SqlEscape(txtCzymc.Text.ToString()) + "',Explain='" + SqlEscape(txtExplain.Text.ToString()) + "'where Czybm='" + SqlEscape(Czybm) + "'") == 0)
+                    {
+                        myClsCN.RollBack();
+                        lblError.Text = "* 用户不存在！";
+                        return;
+                    }
+                    // Same delete-then-insert rebuild as in add mode, in one transaction with the
+                    // update, so a failed statement leaves the user and his groups as they were.
+                    myClsCN.RunProc("delete from " + sDataBase + ".dbo.System_UserGroupInfo where UserId='" + SqlEscape(Czybm) + "'");
+
+                    for (int i = 0; i <= LbYes.Items.Count - 1; i++)
+                    {
+                        myClsCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroupInfo (GroupId,UserId) values (" + ClsPub.isLong(this.Get_Code(LbYes.Items[i].ToString())) + ",'" + SqlEscape(Czybm) + "')");
+                    }
+                    myClsCN.Commit();
+                }
+                catch (Exception ex)
+                {
+                    myClsCN.RollBack();
+                    lblError.Text = "* 修改失败！原因：" + ex.Message;
+                    return;
                 }
                 lblError.Text = "* 修改成功！";
             }
@@ -316,11 +340,14 @@ namespace ObriRen.ERP
                 myDataSet1 = new DataSet();
                 myClsCN = new ClsCN();
 
-                myDataSet = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czybm='" + SqlEscape(txtCzybm.Text.ToString()) + "'", "Gy_Czygl");              
-                myDataSet1 = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czymc='" + SqlEscape(txtCzymc.Text.ToString()) + "'", "Gy_Czygl");
+                myDataSet = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czybm='" + SqlEscape(txtCzybm.Text.ToString()) + "'", "Gy_Czygl", ref ClsPub.sExeReturnInfo);              
+                myDataSet1 = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czymc='" + SqlEscape(txtCzymc.Text.ToString()) + "'", "Gy_Czygl", ref ClsPub.sExeReturnInfo);
                                
-                // These datasets are used without a null check, unlike the other queries on this
-                // form.
+                if (myDataSet == null || myDataSet1 == null)
+                {
+                    lblError.Text = "* 查询失败！原因：" + ClsPub.sExeReturnInfo;
+                    return false;
+                }
                 if (myDataSet.Tables[0].Rows.Count != 0)
                 {
                     lblError.Text = "* 编码重复！";

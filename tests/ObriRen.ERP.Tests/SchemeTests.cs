@@ -29,9 +29,10 @@ namespace ObriRen.ERP.Tests
         {
             ClsPub.CurUserName = NewCode();
             string sReturn = "";
+            long lInterID = 0;
             Clsxt_ICSchemeMain oScheme = NewScheme(NewCode(), "采购订单", "日期", "2026-01-01", "仓库", "01");
             long lLast = ClsPub.isLong(Query("select BillID from Gy_BillNumber where BillCode='0001'").Rows[0][0]);
-            Assert.True(oScheme.AddBill(ref sReturn, 0), sReturn);
+            Assert.True(oScheme.AddBill(ref sReturn, ref lInterID), sReturn);
             Assert.Equal(lLast + 1, oScheme.HInterID);
 
             Clsxt_ICSchemeMain oShown = new Clsxt_ICSchemeMain();
@@ -59,8 +60,9 @@ namespace ObriRen.ERP.Tests
         {
             string sBill = NewCode();
             string sReturn = "";
+            long lInterID = 0;
             ClsPub.CurUserName = NewCode();
-            Assert.True(NewScheme("默认方案", sBill, "仓库", "01").AddBill(ref sReturn, 0), sReturn);
+            Assert.True(NewScheme("默认方案", sBill, "仓库", "01").AddBill(ref sReturn, ref lInterID), sReturn);
 
             Clsxt_ICSchemeMain oScheme = new Clsxt_ICSchemeMain();
             Assert.True(oScheme.ShowDefault(sBill));
@@ -77,9 +79,10 @@ namespace ObriRen.ERP.Tests
             ClsPub.CurUserName = NewCode();
             string sName = NewCode();
             string sReturn = "";
+            long lInterID = 0;
             Clsxt_ICSchemeMain oScheme = NewScheme(sName, "采购订单");
             Assert.False(oScheme.IsExistBillNo(ref sReturn, sName, Enum_BillStatus.BillStatus_AddNew, 0));
-            Assert.True(oScheme.AddBill(ref sReturn, 0), sReturn);
+            Assert.True(oScheme.AddBill(ref sReturn, ref lInterID), sReturn);
 
             Assert.True(oScheme.IsExistBillNo(ref sReturn, sName, Enum_BillStatus.BillStatus_AddNew, 0));
             Assert.Equal("名称重复", sReturn);
@@ -93,14 +96,15 @@ namespace ObriRen.ERP.Tests
             ClsPub.CurUserName = NewCode();
             string sName = NewCode();
             string sReturn = "";
+            long lInterID = 0;
             Clsxt_ICSchemeMain oBad = NewScheme(sName, "采购订单", "仓库", "01");
             oBad.DetailColl.Add(new Clsxt_ICSchemeSub { HKey = null, HValue = "x" });
-            Assert.False(oBad.AddBill(ref sReturn, 0));
+            Assert.False(oBad.AddBill(ref sReturn, ref lInterID));
             Assert.Empty(Query("select * from xt_ICSchemeMain where HName=@p0", sName).Rows);
             Assert.Empty(Query("select * from xt_ICSchemeSub where HInterID=@p0", oBad.HInterID).Rows);
 
             Clsxt_ICSchemeMain oScheme = NewScheme(sName, "采购订单", "仓库", "01");
-            Assert.True(oScheme.AddBill(ref sReturn, 0), sReturn);
+            Assert.True(oScheme.AddBill(ref sReturn, ref lInterID), sReturn);
             oBad.HName = sName + "改";
             Assert.False(oBad.ModifyBill(oScheme.HInterID, ref sReturn));
             Assert.True(oScheme.ShowBill(oScheme.HInterID, ref sReturn));

@@ -80,6 +80,9 @@ namespace ObriRen.ERP.Tests
                     Click(oForm, "cmdOK");
                     Assert.Equal(c[4], Error(oForm));
                 }
+                Fill(oForm, sCode, new string('长', 51), "a", "a");
+                Click(oForm, "cmdOK");
+                Assert.StartsWith("* 新增失败！", Error(oForm));
             }
             Assert.Empty(Query("select * from Gy_Czygl where Czybm=@p0 or Czymc='某人'", sCode).Rows);
             Assert.Single(Query("select * from Gy_Czygl where Czymc=@p0", sTaken + "名").Rows);
@@ -111,6 +114,42 @@ namespace ObriRen.ERP.Tests
             Assert.Equal(sCode + "改", oRow["Czymc"]);
             Assert.Equal("出纳", oRow["Explain"]);
             Assert.Equal(new[] { lNew.ToString() }, Column("select GroupID from System_UserGroupInfo where UserID=@p0", sCode));
+        }
+
+        [Fact]
+        public void EditingAUserOrGroupReportsAFailedOrLostSaveAndKeepsTheMembership()
+        {
+            string sCode = NewUser(NewCode());
+            long lGroup = NewGroup(sCode + "组");
+            new ClsCN().RunProc("insert into System_UserGroupInfo (GroupID,UserID) values (@p0,@p1)", (int)lGroup, sCode);
+            string sTooLong = new string('长', 51);
+            using (Xt_UserNew oForm = OpenUser(sCode))
+            {
+                Type(oForm, "txtCzymc", sTooLong);
+                Click(oForm, "cmdAllRight");
+                Click(oForm, "cmdOK");
+                Assert.StartsWith("* 修改失败！", Error(oForm));
+                Assert.Equal(sCode + "名", Query("select Czymc from Gy_Czygl where Czybm=@p0", sCode).Rows[0][0]);
+
+                new ClsCN().RunProc("delete from Gy_Czygl where Czybm=@p0", sCode);
+                Type(oForm, "txtCzymc", sCode + "改");
+                Click(oForm, "cmdOK");
+                Assert.Equal("* 用户不存在！", Error(oForm));
+            }
+            using (Xt_UserGroup oForm = OpenGroup(lGroup, false))
+            {
+                Type(oForm, "txtGroup", sTooLong);
+                Click(oForm, "cmdAllRight");
+                Click(oForm, "cmdOK");
+                Assert.StartsWith("* 修改失败！", Error(oForm));
+                Assert.Equal(new[] { sCode }, Column("select UserID from System_UserGroupInfo where GroupID=@p0", (int)lGroup));
+
+                new ClsCN().RunProc("delete from System_UserGroup where GroupID=@p0", (int)lGroup);
+                Type(oForm, "txtGroup", sCode + "改");
+                Click(oForm, "cmdOK");
+                Assert.Equal("* 用户组不存在！", Error(oForm));
+            }
+            Assert.Equal(new[] { sCode }, Column("select UserID from System_UserGroupInfo where GroupID=@p0", (int)lGroup));
         }
 
         private static void CheckMoves(Form oForm)
@@ -201,26 +240,30 @@ namespace ObriRen.ERP.Tests
                 Click(oForm, "cmdOK");
                 Assert.Equal("* 新增成功！", Error(oForm));
                 lGroup = oForm.HGroupID;
-            }
-            Assert.Equal("采购", Query("select Explain from System_UserGroup where GroupID=@p0 and GroupName=@p1", (int)lGroup, sCode + "组").Rows[0][0]);
-            Assert.Equal(new[] { sUser }, Column("select UserID from System_UserGroupInfo where GroupID=@p0", (int)lGroup));
-
-            using (Xt_UserGroup oForm = OpenGroup(lGroup, false))
-            {
-                Assert.Equal(sCode + "组", Get<TextBox>(oForm, "txtGroup").Text);
-                Assert.Equal(new[] { sUser + "-" + sUser + "名" }, Items(oForm, "LbYes"));
-                Type(oForm, "txtGroup", sCode + "改");
                 Choose(oForm, "LbNo", sOther + "-" + sOther + "名");
                 Click(oForm, "cmdLeft");
                 Click(oForm, "cmdOK");
                 Assert.Equal("* 修改成功！", Error(oForm));
             }
-            Assert.Equal(sCode + "改", Query("select GroupName from System_UserGroup where GroupID=@p0", (int)lGroup).Rows[0][0]);
+            Assert.Equal("采购", Query("select Explain from System_UserGroup where GroupID=@p0 and GroupName=@p1", (int)lGroup, sCode + "组").Rows[0][0]);
             Assert.Equal(new[] { sUser, sOther }.OrderBy(s => s), Column("select UserID from System_UserGroupInfo where GroupID=@p0", (int)lGroup));
+
+            using (Xt_UserGroup oForm = OpenGroup(lGroup, false))
+            {
+                Assert.Equal(sCode + "组", Get<TextBox>(oForm, "txtGroup").Text);
+                Assert.Contains(sOther + "-" + sOther + "名", Items(oForm, "LbYes"));
+                Type(oForm, "txtGroup", sCode + "改");
+                Choose(oForm, "LbYes", sOther + "-" + sOther + "名");
+                Click(oForm, "cmdRight");
+                Click(oForm, "cmdOK");
+                Assert.Equal("* 修改成功！", Error(oForm));
+            }
+            Assert.Equal(sCode + "改", Query("select GroupName from System_UserGroup where GroupID=@p0", (int)lGroup).Rows[0][0]);
+            Assert.Equal(new[] { sUser }, Column("select UserID from System_UserGroupInfo where GroupID=@p0", (int)lGroup));
         }
 
         [Fact]
-        public void GroupFormRefusesAnEmptyOrTakenName()
+        public void GroupFormRefusesAnEmptyOrTakenNameOrAFailedCheck()
         {
             string sTaken = NewCode();
             NewGroup(sTaken);
@@ -232,6 +275,14 @@ namespace ObriRen.ERP.Tests
                 Type(oForm, "txtGroup", sTaken);
                 Click(oForm, "cmdOK");
                 Assert.Equal("* 组名重复！", Error(oForm));
+                Type(oForm, "txtGroup", new string('长', 51));
+                Click(oForm, "cmdOK");
+                Assert.StartsWith("* 新增失败！", Error(oForm));
+                // The account set's database cannot be reached from this connection.
+                oForm.sDataBase = "nosuchdb";
+                Type(oForm, "txtGroup", sTaken + "新");
+                Click(oForm, "cmdOK");
+                Assert.StartsWith("* 查询失败！", Error(oForm));
             }
             Assert.Single(Query("select * from System_UserGroup where GroupName=@p0", sTaken).Rows);
         }

@@ -330,10 +330,10 @@ namespace ObriRen.ERP
                     string gnbm = sNode.Name.Substring(1, sNode.Name.Length - 1);
                     // Clearing first stops a reload from adding the same children twice.
                     sNode.Nodes.Clear();
-                    DataSet set = this.oCn.RunProcReturn("select * from " + this.sDataBase + ".dbo.Xt_Xtgnb where useflag=1 and rightflag=1 and (gnbm NOT LIKE '99%') and sjgnbm='" + this.SqlText(gnbm) + "' order by gnbm ", "Xt_Xtgnb");
-                    for (int i = 0; i < set.Tables[0].Rows.Count; i++)
+                    DataSet ds = this.oCn.RunProcReturn("select * from " + this.sDataBase + ".dbo.Xt_Xtgnb where useflag=1 and rightflag=1 and (gnbm NOT LIKE '99%') and sjgnbm='" + this.SqlText(gnbm) + "' order by gnbm ", "Xt_Xtgnb");
+                    for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                     {
-                        TreeNode node = sNode.Nodes.Add("T" + set.Tables[0].Rows[i]["gnbm"].ToString().Trim(), set.Tables[0].Rows[i]["gnmc"].ToString().Trim(), 0, 1);
+                        sNode.Nodes.Add("T" + ds.Tables[0].Rows[i]["gnbm"].ToString().Trim(), ds.Tables[0].Rows[i]["gnmc"].ToString().Trim(), 0, 1);
                     }
                     sNode.Expand();
                 }
@@ -381,52 +381,52 @@ namespace ObriRen.ERP
             ClsCN cn = new ClsCN();
             for (int i = 0; i <= (this.grdMain.SelectedRows.Count - 1); i++)
             {
-                long num2 = ClsPub.isLong(this.grdMain.SelectedRows[i].Cells[this.Fun_GetCol("hid")].Value);
+                long lngItemID = ClsPub.isLong(this.grdMain.SelectedRows[i].Cells[this.Fun_GetCol("hid")].Value);
                 if (this.sDisplay == "用户")
                 {
-                    DataSet set;
+                    DataSet ds;
                     this.grdMain.SelectedRows[i].Cells[this.Fun_GetCol("是否权限")].Value = true;
                     // Deleting before inserting keeps exactly one grant row per user and function,
                     // even if one already existed.
-                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid=" + num2.ToString());
-                    cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) values ('" + this.SqlText(this.czybm.Trim()) + "'," + num2.ToString() + ",1)");
+                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid=" + lngItemID.ToString());
+                    cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) values ('" + this.SqlText(this.czybm.Trim()) + "'," + lngItemID.ToString() + ",1)");
                     // This lookup turns the row's id into its function code, which is needed for
                     // the descendant match below.
-                    set = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num2.ToString(), "Xt_Xtgnb");
-                    if (set == null)
+                    ds = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + lngItemID.ToString(), "Xt_Xtgnb");
+                    if (ds == null)
                     {
                         // A failed lookup ends the whole loop, so any selected rows after this one
                         // are not processed.
                         MessageBox.Show("授权失败！", "提示");
                         return;
                     }
-                    for (int k = 0; k <= (set.Tables[0].Rows.Count - 1); k++)
+                    for (int k = 0; k <= (ds.Tables[0].Rows.Count - 1); k++)
                     {
                         // sjgnbm LIKE 'code%' reaches every function whose parent code starts with
                         // this code, which covers all levels below it. For example, code "01"
                         // matches parents "01" and "0101", so both children and grandchildren are
                         // granted.
-                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
-                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) select '" + this.SqlText(this.czybm.Trim()) + "',id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
+                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
+                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) select '" + this.SqlText(this.czybm.Trim()) + "',id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
                     }
                     continue;
                 }
                 else
                 {
-                    DataSet set2;
+                    DataSet ds;
                     this.grdMain.SelectedRows[i].Cells[this.Fun_GetCol("是否权限")].Value = true;
-                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid=" + num2.ToString());
-                    cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) values (" + this.HGroupID.ToString() + "," + num2.ToString() + ",1)");
-                    set2 = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num2.ToString(), "Xt_Xtgnb");
-                    if (set2 == null)
+                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid=" + lngItemID.ToString());
+                    cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) values (" + this.HGroupID.ToString() + "," + lngItemID.ToString() + ",1)");
+                    ds = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + lngItemID.ToString(), "Xt_Xtgnb");
+                    if (ds == null)
                     {
                         MessageBox.Show("授权失败！", "提示");
                         return;
                     }
-                    for (int k = 0; k <= (set2.Tables[0].Rows.Count - 1); k++)
+                    for (int k = 0; k <= (ds.Tables[0].Rows.Count - 1); k++)
                     {
-                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set2.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
-                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) select " + this.HGroupID.ToString() + ",id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set2.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
+                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
+                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) select " + this.HGroupID.ToString() + ",id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
                     }
                 }
             }
@@ -463,80 +463,80 @@ namespace ObriRen.ERP
             ClsCN cn = new ClsCN();
             // The column indexes are read once, before the loop. This relies on the grid already
             // being loaded; with no columns both fall back to 0.
-            int num = this.Fun_GetCol("是否权限");
-            int index = this.Fun_GetCol("Hid");
+            int iFlagCol = this.Fun_GetCol("是否权限");
+            int iIdCol = this.Fun_GetCol("Hid");
             // Ending the edit here makes sure the last checkbox the user clicked is part of the
             // save.
             this.tv.Focus();
             for (int i = 0; i <= (this.grdMain.Rows.Count - 1); i++)
             {
-                long num4 = ClsPub.isLong(this.grdMain.Rows[i].Cells[index].Value);
+                long lngItemID = ClsPub.isLong(this.grdMain.Rows[i].Cells[iIdCol].Value);
                 if (this.sDisplay == "用户")
                 {
-                    DataSet set;
-                    if (ClsPub.isBool(this.grdMain.Rows[i].Cells[num].Value))
+                    DataSet ds;
+                    if (ClsPub.isBool(this.grdMain.Rows[i].Cells[iFlagCol].Value))
                     {
-                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid=" + num4.ToString());
-                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) values ('" + this.SqlText(this.czybm.Trim()) + "'," + num4.ToString() + ",1)");
-                        set = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num4.ToString(), "Xt_Xtgnb");
-                        if (set == null)
+                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid=" + lngItemID.ToString());
+                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) values ('" + this.SqlText(this.czybm.Trim()) + "'," + lngItemID.ToString() + ",1)");
+                        ds = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + lngItemID.ToString(), "Xt_Xtgnb");
+                        if (ds == null)
                         {
                             MessageBox.Show("保存失败！", "提示");
                             return;
                         }
-                        for (int k = 0; k <= (set.Tables[0].Rows.Count - 1); k++)
+                        for (int k = 0; k <= (ds.Tables[0].Rows.Count - 1); k++)
                         {
-                            cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
-                            cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) select '" + this.SqlText(this.czybm.Trim()) + "',id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
+                            cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
+                            cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_CzyQuanX(Czybm,Hitemid,useflag) select '" + this.SqlText(this.czybm.Trim()) + "',id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
                         }
                         continue;
                     }
                     // Revoke path: there is no insert, only deletes of the function itself and
                     // everything under its code prefix.
-                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid=" + num4.ToString());
-                    set = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num4.ToString(), "Xt_Xtgnb");
-                    if (set == null)
+                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid=" + lngItemID.ToString());
+                    ds = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + lngItemID.ToString(), "Xt_Xtgnb");
+                    if (ds == null)
                     {
                         // Same early exit as the grant path: later rows are left unsaved.
                         MessageBox.Show("保存失败！", "提示");
                         return;
                     }
-                    for (int k = 0; k <= (set.Tables[0].Rows.Count - 1); k++)
+                    for (int k = 0; k <= (ds.Tables[0].Rows.Count - 1); k++)
                     {
-                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
+                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "' and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
                     }
                     continue;
                 }
                 else
                 {
-                    DataSet set2;
-                    if (ClsPub.isBool(this.grdMain.Rows[i].Cells[num].Value))
+                    DataSet ds;
+                    if (ClsPub.isBool(this.grdMain.Rows[i].Cells[iFlagCol].Value))
                     {
-                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid=" + num4.ToString());
-                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) values (" + this.HGroupID.ToString() + "," + num4.ToString() + ",1)");
-                        set2 = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num4.ToString(), "Xt_Xtgnb");
-                        if (set2 == null)
+                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid=" + lngItemID.ToString());
+                        cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) values (" + this.HGroupID.ToString() + "," + lngItemID.ToString() + ",1)");
+                        ds = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + lngItemID.ToString(), "Xt_Xtgnb");
+                        if (ds == null)
                         {
                             MessageBox.Show("保存失败！", "提示");
                             return;
                         }
-                        for (int k = 0; k <= (set2.Tables[0].Rows.Count - 1); k++)
+                        for (int k = 0; k <= (ds.Tables[0].Rows.Count - 1); k++)
                         {
-                            cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set2.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
-                            cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) select " + this.HGroupID.ToString() + ",id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set2.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
+                            cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
+                            cn.RunProc("insert into " + this.sDataBase + ".dbo.Xt_GroupQuanX(HGroupID,Hitemid,useflag) select " + this.HGroupID.ToString() + ",id,1 from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%'");
                         }
                         continue;
                     }
-                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid=" + num4.ToString());
-                    set2 = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + num4.ToString(), "Xt_Xtgnb");
-                    if (set2 == null)
+                    cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid=" + lngItemID.ToString());
+                    ds = cn.RunProcReturn("select id,gnbm from " + this.sDataBase + ".dbo.Xt_Xtgnb where id=" + lngItemID.ToString(), "Xt_Xtgnb");
+                    if (ds == null)
                     {
                         MessageBox.Show("保存失败！", "提示");
                         return;
                     }
-                    for (int k = 0; k <= (set2.Tables[0].Rows.Count - 1); k++)
+                    for (int k = 0; k <= (ds.Tables[0].Rows.Count - 1); k++)
                     {
-                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(set2.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
+                        cn.RunProc("delete from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + " and hitemid in (select id from " + this.sDataBase + ".dbo.Xt_Xtgnb where sjgnbm like '" + this.SqlText(ds.Tables[0].Rows[k]["gnbm"].ToString().Trim()) + "%')");
                     }
                 }
             }
@@ -613,17 +613,16 @@ namespace ObriRen.ERP
             try
             {
                 ClsCN cn = new ClsCN();
-                DataSet set = new DataSet();
-                set = cn.RunProcReturn("select b.Czybm HCzybm,b.useflag 是否权限,a.id hid,a.gnms 功能说明 from " + this.sDataBase + ".dbo.Xt_Xtgnb a left join (select * from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "') as b on a.id=b.hitemid where a.useflag=1 and a.rightflag=1 and (a.gnbm NOT LIKE '99%') and a.sjgnbm='" + this.SqlText(sGnbm) + "'  order by a.gnbm", "Xt_Xtgnb", ref ClsPub.sExeReturnInfo);
+                DataSet ds = cn.RunProcReturn("select b.Czybm HCzybm,b.useflag 是否权限,a.id hid,a.gnms 功能说明 from " + this.sDataBase + ".dbo.Xt_Xtgnb a left join (select * from " + this.sDataBase + ".dbo.Xt_CzyQuanX where Czybm='" + this.SqlText(this.czybm.Trim()) + "') as b on a.id=b.hitemid where a.useflag=1 and a.rightflag=1 and (a.gnbm NOT LIKE '99%') and a.sjgnbm='" + this.SqlText(sGnbm) + "'  order by a.gnbm", "Xt_Xtgnb", ref ClsPub.sExeReturnInfo);
                 // A null result means the query failed; the reason is in ClsPub.sExeReturnInfo. An
                 // empty result leaves the grid showing its previous contents.
-                if (set == null)
+                if (ds == null)
                 {
                     MessageBox.Show("显示失败！原因：" + ClsPub.sExeReturnInfo);
                 }
-                else if (set.Tables[0].Rows.Count != 0)
+                else if (ds.Tables[0].Rows.Count != 0)
                 {
-                    this.grdMain.DataSource = set.Tables[0].DefaultView;
+                    this.grdMain.DataSource = ds.Tables[0].DefaultView;
                     for (int i = 0; i < this.grdMain.ColumnCount; i++)
                     {
                         this.grdMain.Columns[i].Width = 100;
@@ -659,15 +658,14 @@ namespace ObriRen.ERP
             try
             {
                 ClsCN cn = new ClsCN();
-                DataSet tmpds = new DataSet();
-                tmpds = cn.RunProcReturn("select b.HGroupID HGroupID,b.useflag 是否权限,a.id Hid,a.gnms 功能说明 from " + this.sDataBase + ".dbo.Xt_Xtgnb a left join (select * from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + ") as b on a.id=b.hitemid where a.useflag=1 and a.rightflag=1 and (a.gnbm NOT LIKE '99%') and a.sjgnbm='" + this.SqlText(sGnbm) + "' order by a.gnbm", "Xt_Xtgnb", ref ClsPub.sExeReturnInfo);
-                if (tmpds == null)
+                DataSet ds = cn.RunProcReturn("select b.HGroupID HGroupID,b.useflag 是否权限,a.id Hid,a.gnms 功能说明 from " + this.sDataBase + ".dbo.Xt_Xtgnb a left join (select * from " + this.sDataBase + ".dbo.Xt_GroupQuanX where HGroupID=" + this.HGroupID.ToString() + ") as b on a.id=b.hitemid where a.useflag=1 and a.rightflag=1 and (a.gnbm NOT LIKE '99%') and a.sjgnbm='" + this.SqlText(sGnbm) + "' order by a.gnbm", "Xt_Xtgnb", ref ClsPub.sExeReturnInfo);
+                if (ds == null)
                 {
                     MessageBox.Show("显示失败！原因：" + ClsPub.sExeReturnInfo);
                 }
-                else if (tmpds.Tables[0].Rows.Count != 0)
+                else if (ds.Tables[0].Rows.Count != 0)
                 {
-                    this.grdMain.DataSource = tmpds.Tables[0].DefaultView;
+                    this.grdMain.DataSource = ds.Tables[0].DefaultView;
                     for (int i = 0; i < this.grdMain.ColumnCount; i++)
                     {
                         this.grdMain.Columns[i].Width = 100;

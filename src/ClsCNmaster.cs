@@ -25,19 +25,14 @@ namespace ObriRen.ERP
         /// </summary>
         public string GetDataBase(string sItem)
         {
-            string[] CoitemTypeCode;
             ClsCNmaster oCn = new ClsCNmaster();
 
-            char a = Convert.ToChar("-");
-            String str = sItem;
-            char[] cDot = new char[] { a };
-
-            CoitemTypeCode = str.Split(cDot);
+            string[] sParts = sItem.Split('-');
             // The account number and name are published to ClsPub before the lookup, so they
             // change even when no database row matches.
-            ClsPub.AccNumber = CoitemTypeCode[0];
-            ClsPub.AccName = CoitemTypeCode[1];
-            DataSet oDs = oCn.RunProcReturn("select databasesname from hdsystem_databases where number='" + ClsPub.SqlStr(CoitemTypeCode[0]) + "'", "hdsystem_databases");
+            ClsPub.AccNumber = sParts[0];
+            ClsPub.AccName = sParts[1];
+            DataSet oDs = oCn.RunProcReturn("select databasesname from hdsystem_databases where number='" + ClsPub.SqlStr(sParts[0]) + "'", "hdsystem_databases");
             if (oDs.Tables[0].Rows.Count > 0)
                 return oDs.Tables[0].Rows[0]["databasesname"].ToString();
             else

@@ -258,8 +258,7 @@ namespace ObriRen.ERP
         {
             //获取与工程项目共通的单据编号
             ClsCN oCN = new ClsCN();
-            DataSet oDs = new DataSet();
-            oDs = oCN.RunProcReturn("select * from Gy_BillNumber where BillCode='" + SqlStr(Str) + "'", "Gy_BillNumber");
+            DataSet oDs = oCN.RunProcReturn("select * from Gy_BillNumber where BillCode='" + SqlStr(Str) + "'", "Gy_BillNumber");
             if (oDs == null || oDs.Tables[0].Rows.Count == 0)
             {
                 return false;

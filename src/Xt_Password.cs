@@ -34,7 +34,7 @@ namespace ObriRen.ERP
                 return;
             }
             ClsCN myClsCN = new ClsCN();
-            int iRows = myClsCN.RunProc("update " + sDataBase + ".dbo.Gy_Czygl set Czmm=@p0 where Czybm=@p1", ClsPub.StrToPsd(txtCzymm.Text.ToString()), Czybm);
+            int iRows = myClsCN.RunProc("update " + sDataBase + ".dbo.Gy_Czygl set Czmm=@p0 where Czybm=@p1", ClsPub.StrToPsd(txtCzymm.Text), Czybm);
             lblError.Text = iRows > 0 ? "* 修改成功！" : "* 用户不存在！";
         }
     }

@@ -55,9 +55,7 @@ namespace ObriRen.ERP
                 try
                 {
                     ClsCN oCN = new ClsCN();
-                    DataSet ds = new DataSet();
-
-                    ds = oCN.RunProcReturn("select Czybm,Czymc from " + sDataBase + ".dbo.Gy_Czygl order by Czymc",
+                    DataSet ds = oCN.RunProcReturn("select Czybm,Czymc from " + sDataBase + ".dbo.Gy_Czygl order by Czymc",
                         "Gy_Czygl", ref ClsPub.sExeReturnInfo);
 
                     if (ds == null)
@@ -83,9 +81,7 @@ namespace ObriRen.ERP
                 {
                     #region 显示 用户组 外用户
                     ClsCN oCN = new ClsCN();
-                    DataSet ds = new DataSet();
-
-                    ds = oCN.RunProcReturn("select Czybm,Czymc from " + sDataBase + ".dbo.Gy_Czygl where Czybm not IN (select userid  from " + sDataBase + ".dbo.system_UserGroupInfo where Groupid=" + HGroupID.ToString() + ")"
+                    DataSet ds = oCN.RunProcReturn("select Czybm,Czymc from " + sDataBase + ".dbo.Gy_Czygl where Czybm not IN (select userid  from " + sDataBase + ".dbo.system_UserGroupInfo where Groupid=" + HGroupID.ToString() + ")"
                         , "Gy_Czygl", ref ClsPub.sExeReturnInfo);
 
                     if (ds == null)
@@ -103,8 +99,7 @@ namespace ObriRen.ERP
                     }
                     #endregion
                     #region 显示 用户组 内用户
-                    DataSet ds1 = new DataSet();
-                    ds1 = oCN.RunProcReturn("select Czybm,Czymc from " + sDataBase + ".dbo.Gy_Czygl where Czybm IN (select userid  from " + sDataBase + ".dbo.system_UserGroupInfo where Groupid='" + HGroupID.ToString() + "')",
+                    DataSet ds1 = oCN.RunProcReturn("select Czybm,Czymc from " + sDataBase + ".dbo.Gy_Czygl where Czybm IN (select userid  from " + sDataBase + ".dbo.system_UserGroupInfo where Groupid='" + HGroupID.ToString() + "')",
                         "Gy_Czygl", ref ClsPub.sExeReturnInfo);
 
                     if (ds1 == null)
@@ -143,7 +138,7 @@ namespace ObriRen.ERP
         /// </summary>
         private void ShowData(long HGroupID)
         {
-            DataSet ds = new DataSet();
+            DataSet ds;
             ClsCN oCN = new ClsCN();
             try
             {
@@ -224,7 +219,7 @@ namespace ObriRen.ERP
         private void cmdOK_Click(object sender, EventArgs e)
         {
             lblError.Text = "";
-            DataSet ds = new DataSet();
+            DataSet ds;
             ClsCN oCN = new ClsCN();
             if (!Sub_AllowSave()) return;
             if (InputMode == Enum_InputMode.InputMode_AddNew)
@@ -233,8 +228,8 @@ namespace ObriRen.ERP
                 try
                 {
                     oCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroup (GroupName,Explain) values ('"
-                        + txtGroup.Text.ToString().Replace("'", "''") + "','"
-                        + txtExplain.Text.ToString().Replace("'", "''") + "')");
+                        + txtGroup.Text.Replace("'", "''") + "','"
+                        + txtExplain.Text.Replace("'", "''") + "')");
                 }
                 catch (Exception Ex)
                 {
@@ -243,7 +238,7 @@ namespace ObriRen.ERP
                 }
                 /////获取GroupID
                 ds = oCN.RunProcReturn("Select * from " + sDataBase + ".dbo.System_UserGroup where GroupName='"
-                    + txtGroup.Text.ToString().Replace("'", "''") + "'", "System_UserGroup");
+                    + txtGroup.Text.Replace("'", "''") + "'", "System_UserGroup");
                 if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {
                     MessageBox.Show("新增失败！", "提示");
@@ -269,8 +264,8 @@ namespace ObriRen.ERP
                 {
                     oCN.BeginTran();
                     if (oCN.RunProc("update " + sDataBase + ".dbo.System_UserGroup set GroupName='"
-                        + txtGroup.Text.ToString().Replace("'", "''") + "',Explain='"
-                        + txtExplain.Text.ToString().Replace("'", "''") + "' "
+                        + txtGroup.Text.Replace("'", "''") + "',Explain='"
+                        + txtExplain.Text.Replace("'", "''") + "' "
                         + "where GroupId=" + HGroupID.ToString()) == 0)
                     {
                         oCN.RollBack();
@@ -306,11 +301,11 @@ namespace ObriRen.ERP
 
             if (InputMode == Enum_InputMode.InputMode_AddNew)
             {
-                DataSet ds = new DataSet();
+                DataSet ds;
                 ClsCN oCN = new ClsCN();
 
                 ds = oCN.RunProcReturn("select * from " + sDataBase + ".dbo.System_UserGroup where GroupName='"
-                    + txtGroup.Text.ToString().Replace("'", "''") + "'", "System_UserGroup", ref ClsPub.sExeReturnInfo);
+                    + txtGroup.Text.Replace("'", "''") + "'", "System_UserGroup", ref ClsPub.sExeReturnInfo);
                 if (ds == null)
                 {
                     lblError.Text = "* 查询失败！原因：" + ClsPub.sExeReturnInfo;
@@ -327,13 +322,11 @@ namespace ObriRen.ERP
         private string Get_Code(string sCode)
         {
             sCode = sCode.Trim();
-            char c = System.Convert.ToChar("-");
+            string[] sParts = sCode.Split('-');
 
-            string[] strAry = sCode.Split(c);
-
-            if (strAry.Length > 1)
+            if (sParts.Length > 1)
             {
-                return strAry[0].Trim();
+                return sParts[0].Trim();
             }
             else
             {

@@ -51,7 +51,6 @@ namespace ObriRen.ERP
                 try
                 {
                     myClsCN = new ClsCN();
-                    myDataSet = new DataSet();
                     myDataSet = myClsCN.RunProcReturn("select GroupID,GroupName from " + sDataBase + ".dbo.System_UserGroup order by GroupName", "System_UserGroup", ref ClsPub.sExeReturnInfo);
                     if (myDataSet == null)
                     {
@@ -73,8 +72,7 @@ namespace ObriRen.ERP
                 try
                 {
                     myClsCN = new ClsCN();
-                    myDataSet = new DataSet();
-                    DataSet myDataSet2 = new DataSet();
+                    DataSet myDataSet2;
 
                     // Unassigned groups are those with no System_UserGroupInfo row for this user;
                     // the next query loads the assigned ones into LbYes.
@@ -137,7 +135,7 @@ namespace ObriRen.ERP
 
         private void ShowData(string sCzybm)
         {
-            DataSet myDataSet = new DataSet();
+            DataSet myDataSet;
             ClsCN myClsCN = new ClsCN();
 
             try
@@ -232,7 +230,7 @@ namespace ObriRen.ERP
         {
             this.lblError.Text = "";
 
-            DataSet myDataSet = new DataSet();
+            DataSet myDataSet;
             ClsCN myClsCN = new ClsCN();
 
             if (!Sub_AllowSave()) return;
@@ -240,7 +238,7 @@ namespace ObriRen.ERP
             {
                 try
                 {
-                    myClsCN.RunProc("insert into " + sDataBase + ".dbo.Gy_Czygl (Czybm,Czymc,Czmm,Explain)values ('" + SqlEscape(txtCzybm.Text.ToString()) + "','" + SqlEscape(txtCzymc.Text.ToString()) + "','" + SqlEscape(ClsPub.StrToPsd(txtCzymm.Text.ToString())) + "','" + SqlEscape(txtExplain.Text.ToString()) + "')");
+                    myClsCN.RunProc("insert into " + sDataBase + ".dbo.Gy_Czygl (Czybm,Czymc,Czmm,Explain)values ('" + SqlEscape(txtCzybm.Text) + "','" + SqlEscape(txtCzymc.Text) + "','" + SqlEscape(ClsPub.StrToPsd(txtCzymm.Text)) + "','" + SqlEscape(txtExplain.Text) + "')");
                 }
                 catch (Exception ex)
                 {
@@ -248,7 +246,7 @@ namespace ObriRen.ERP
                     return;
                 }
 
-                myDataSet = myClsCN.RunProcReturn("Select * from " + sDataBase + ".dbo.Gy_Czygl where Czybm='" + SqlEscape(txtCzybm.Text.ToString()) + "'", "Gy_Czygl");
+                myDataSet = myClsCN.RunProcReturn("Select * from " + sDataBase + ".dbo.Gy_Czygl where Czybm='" + SqlEscape(txtCzybm.Text) + "'", "Gy_Czygl");
                 // A failed insert is reported above; re-reading the row by code also confirms
                 // that it was written, and Czybm is taken from that row so later group rows use
                 // the stored value.
@@ -261,12 +259,12 @@ namespace ObriRen.ERP
 
                 // Group membership is rebuilt by deleting every row for the user and inserting one
                 // per item in LbYes, so the list contents become the full set of groups.
-                myClsCN.RunProc("delete from " + sDataBase + ".dbo.System_UserGroupInfo where UserId='" + SqlEscape(Czybm.ToString()) + "'");
+                myClsCN.RunProc("delete from " + sDataBase + ".dbo.System_UserGroupInfo where UserId='" + SqlEscape(Czybm) + "'");
                 for (int i = 0; i <= LbYes.Items.Count - 1; i++)
                 {
                     // Each item is "GroupID-GroupName"; Get_Code takes the text before the first
                     // dash, e.g. "12-Sales" gives "12". An item with no dash yields "0".
-                    myClsCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroupInfo (GroupId,UserId) values (" + ClsPub.isLong(this.Get_Code(LbYes.Items[i].ToString())) + ",'" + SqlEscape(Czybm.ToString()) + "')");
+                    myClsCN.RunProc("insert into " + sDataBase + ".dbo.System_UserGroupInfo (GroupId,UserId) values (" + ClsPub.isLong(this.Get_Code(LbYes.Items[i].ToString())) + ",'" + SqlEscape(Czybm) + "')");
                 }
 
                 lblError.Text = "* 新增成功！";
@@ -281,7 +279,7 @@ namespace ObriRen.ERP
                 try
                 {
                     myClsCN.BeginTran();
-                    if (myClsCN.RunProc("update " + sDataBase + ".dbo.Gy_Czygl set Czymc='" + SqlEscape(txtCzymc.Text.ToString()) + "',Explain='" + SqlEscape(txtExplain.Text.ToString()) + "'where Czybm='" + SqlEscape(Czybm) + "'") == 0)
+                    if (myClsCN.RunProc("update " + sDataBase + ".dbo.Gy_Czygl set Czymc='" + SqlEscape(txtCzymc.Text) + "',Explain='" + SqlEscape(txtExplain.Text) + "'where Czybm='" + SqlEscape(Czybm) + "'") == 0)
                     {
                         myClsCN.RollBack();
                         lblError.Text = "* 用户不存在！";
@@ -336,12 +334,10 @@ namespace ObriRen.ERP
             // the name without this check.
             if (InputMode == Enum_InputMode.InputMode_AddNew)
             {
-                myDataSet = new DataSet();
-                myDataSet1 = new DataSet();
                 myClsCN = new ClsCN();
 
-                myDataSet = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czybm='" + SqlEscape(txtCzybm.Text.ToString()) + "'", "Gy_Czygl", ref ClsPub.sExeReturnInfo);              
-                myDataSet1 = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czymc='" + SqlEscape(txtCzymc.Text.ToString()) + "'", "Gy_Czygl", ref ClsPub.sExeReturnInfo);
+                myDataSet = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czybm='" + SqlEscape(txtCzybm.Text) + "'", "Gy_Czygl", ref ClsPub.sExeReturnInfo);              
+                myDataSet1 = myClsCN.RunProcReturn("select * from " + sDataBase + ".dbo.Gy_Czygl where Czymc='" + SqlEscape(txtCzymc.Text) + "'", "Gy_Czygl", ref ClsPub.sExeReturnInfo);
                                
                 if (myDataSet == null || myDataSet1 == null)
                 {
@@ -371,11 +367,10 @@ namespace ObriRen.ERP
         private string Get_Code(string sCode)
         {
             sCode = sCode.Trim();
-            char sec = Convert.ToChar("-");
-            string[] str_Other = sCode.Split(sec);
-            if (str_Other.Length > 1)
+            string[] sParts = sCode.Split('-');
+            if (sParts.Length > 1)
             {
-                return str_Other[0].Trim();
+                return sParts[0].Trim();
             }
             else
             {

@@ -7,7 +7,7 @@ using Xunit;
 namespace ObriRen.ERP.Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on, through ObriRen.ERP.ClsPub as the module calls them.
+    /// The Pub_Class rules, through ObriRen.ERP.ClsPub as the module calls them.
     /// </summary>
     public class PubClassTests : TestBase
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObriRen.ERP.Tests
 {
-    public class CallerJobTests : TestBase
+    public class ConnectionAndHelperTests : TestBase
     {
         [Fact]
         public void AccountSetNumberGivesItsDatabase()
